@@ -1,0 +1,49 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+namespace ThinkPadHotkey.Tests
+	{
+	//Base of the tests: each test gets a folder and a registry of its own, and opens the window as Program.Main does
+	public abstract class WindowTest : IDisposable
+		{
+		protected readonly string Folder;
+		private readonly List<Form> forms = new List<Form>();
+		
+		protected WindowTest()
+			{
+			Folder = Path.Combine(Path.GetTempPath(), "ThinkPadHotkey.Tests", Guid.NewGuid().ToString("N"));
+			string registry = Path.Combine(Folder, "registry");
+			Directory.CreateDirectory(registry);
+			//The service manager stand-in reads the variable, Mono only once: point both at the new folder.
+			//Mono also keeps every key opened in the process (Hotkey_Load never closes its own), so its cache is left behind
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+			Type keyHandler = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
+			keyHandler.GetField("machine_store", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, registry);
+			((Hashtable)keyHandler.GetField("key_to_handler", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			}
+		
+		protected Hotkey Open()
+			{
+			Hotkey form = new Hotkey();
+			forms.Add(form);
+			form.Show();
+			Application.DoEvents();
+			return form;
+			}
+		
+		protected static T Get<T>(Hotkey form, string name)
+			{
+			return (T)typeof(Hotkey).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			}
+		
+		public void Dispose()
+			{
+			foreach(Form form in forms) form.Dispose();
+			}
+		}
+	}
