@@ -111,7 +111,6 @@ namespace ThinkPadHotkey
 						}
 					
 					//Check the option that was set by registering
-					textBox_Service_Path.TextChanged += new EventHandler(textBox_Service_Path_TextChanged);
 					object startValue = key.GetValue("Start");
 					if(startValue != null)
 						{
@@ -124,6 +123,7 @@ namespace ThinkPadHotkey
 					}
 				}
 			catch{}
+			textBox_Service_Path.TextChanged += new EventHandler(textBox_Service_Path_TextChanged);
 			
 			//Set default values if nothing was found
 			if(!found)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -34,6 +35,32 @@ namespace ThinkPadHotkey.Tests
 			form.Show();
 			Application.DoEvents();
 			return form;
+			}
+		
+		//Type a path and click Create, with the service IBMPMSVC running when power is true
+		protected Hotkey Create(string folder, bool power = true)
+			{
+			if(power) ServiceCtrl.InstallAndStart("IBMPMSVC", "Power Management", "ibmpmsvc.exe", "", "");
+			Hotkey form = Open();
+			Get<TextBox>(form, "textBox_Service_Path").Text = folder;
+			Click(form, "button_Service_Create");
+			return form;
+			}
+		
+		protected static void Click(Hotkey form, string button)
+			{
+			Get<Button>(form, button).PerformClick();
+			}
+		
+		protected static string Status(Hotkey form)
+			{
+			return Get<TextBox>(form, "textBox_Status").Text;
+			}
+		
+		//Colour in the middle of the LED, transparent for the blank ampel
+		protected static Color Led(Hotkey form)
+			{
+			return ((Bitmap)Get<Label>(form, "label_led").Image).GetPixel(6, 16);
 			}
 		
 		protected static T Get<T>(Hotkey form, string name)
