@@ -54,10 +54,13 @@ namespace ThinkPadHotkey.Tests
 			}
 		
 		[Fact]
-		public void ShortPathDisablesCreate()
+		public void FolderDialogPreselectsPathAndShortPathDisablesCreate()
 			{
 			Hotkey form = Open();
 			TextBox path = Get<TextBox>(form, "textBox_Service_Path");
+			path.Text = Folder;
+			Assert.Equal("Browse For Folder", ClickAndCancelDialog(form, "button_Service_Path"));
+			Assert.Equal(Folder, Get<FolderBrowserDialog>(form, "folderBrowserDialog_Service").SelectedPath);
 			path.Text = "C:";
 			Assert.False(Get<Button>(form, "button_Service_Create").Enabled);
 			path.Text = @"C:\";

@@ -52,6 +52,23 @@ namespace ThinkPadHotkey.Tests
 			Get<Button>(form, button).PerformClick();
 			}
 		
+		//Click a button that opens a dialog, cancel the dialog once it shows and return its title
+		protected static string ClickAndCancelDialog(Hotkey form, string button)
+			{
+			string title = null;
+			Timer cancel = new Timer { Interval = 500 };
+			cancel.Tick += (sender, e) =>
+				{
+				cancel.Stop();
+				Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+				title = dialog.Text;
+				dialog.Close();
+				};
+			cancel.Start();
+			Click(form, button);
+			return title;
+			}
+		
 		protected static string Status(Hotkey form)
 			{
 			return Get<TextBox>(form, "textBox_Status").Text;
