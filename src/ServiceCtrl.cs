@@ -85,23 +85,9 @@ namespace ThinkPadHotkey
 		//Current state of the service
 		public static ServiceState GetServiceStatus(string serviceName)
 			{
-			IntPtr manager = OpenManager(SC_MANAGER_CONNECT);
-			try
-				{
-				IntPtr service = Open(manager, serviceName, SERVICE_QUERY_STATUS);
-				try
-					{
-					return QueryState(service);
-					}
-				finally
-					{
-					CloseServiceHandle(service);
-					}
-				}
-			finally
-				{
-				CloseServiceHandle(manager);
-				}
+			ServiceState state = 0;
+			WithService(serviceName, SERVICE_QUERY_STATUS, service => state = QueryState(service));
+			return state;
 			}
 		
 		//Create an own-process service that starts automatically, then start it
@@ -131,68 +117,23 @@ namespace ThinkPadHotkey
 		//Stop the service when it runs, then delete it
 		public static void Uninstall(string serviceName)
 			{
-			IntPtr manager = OpenManager(SC_MANAGER_CONNECT);
-			try
+			WithService(serviceName, SERVICE_STOP | SERVICE_QUERY_STATUS | SERVICE_DELETE, service =>
 				{
-				IntPtr service = Open(manager, serviceName, SERVICE_STOP | SERVICE_QUERY_STATUS | SERVICE_DELETE);
-				try
-					{
-					if(QueryState(service) == ServiceState.Running) Stop(service);
-					if(!DeleteService(service)) throw new Win32Exception(Marshal.GetLastWin32Error());
-					}
-				finally
-					{
-					CloseServiceHandle(service);
-					}
-				}
-			finally
-				{
-				CloseServiceHandle(manager);
-				}
+				if(QueryState(service) == ServiceState.Running) Stop(service);
+				if(!DeleteService(service)) throw new Win32Exception(Marshal.GetLastWin32Error());
+				});
 			}
 		
 		//Start the service and wait until it runs
 		public static void StartService(string serviceName)
 			{
-			IntPtr manager = OpenManager(SC_MANAGER_CONNECT);
-			try
-				{
-				IntPtr service = Open(manager, serviceName, SERVICE_START | SERVICE_QUERY_STATUS);
-				try
-					{
-					Start(service);
-					}
-				finally
-					{
-					CloseServiceHandle(service);
-					}
-				}
-			finally
-				{
-				CloseServiceHandle(manager);
-				}
+			WithService(serviceName, SERVICE_START | SERVICE_QUERY_STATUS, Start);
 			}
 		
 		//Stop the service and wait until it is stopped
 		public static void StopService(string serviceName)
 			{
-			IntPtr manager = OpenManager(SC_MANAGER_CONNECT);
-			try
-				{
-				IntPtr service = Open(manager, serviceName, SERVICE_STOP | SERVICE_QUERY_STATUS);
-				try
-					{
-					Stop(service);
-					}
-				finally
-					{
-					CloseServiceHandle(service);
-					}
-				}
-			finally
-				{
-				CloseServiceHandle(manager);
-				}
+			WithService(serviceName, SERVICE_STOP | SERVICE_QUERY_STATUS, Stop);
 			}
 		
 		#region Helpers
@@ -203,11 +144,27 @@ namespace ThinkPadHotkey
 			return manager;
 			}
 		
-		private static IntPtr Open(IntPtr manager, string serviceName, uint access)
+		//Open the service, run the action on it, then close both handles
+		private static void WithService(string serviceName, uint access, Action<IntPtr> action)
 			{
-			IntPtr service = OpenService(manager, serviceName, access);
-			if(service == IntPtr.Zero) throw new Win32Exception(Marshal.GetLastWin32Error());
-			return service;
+			IntPtr manager = OpenManager(SC_MANAGER_CONNECT);
+			try
+				{
+				IntPtr service = OpenService(manager, serviceName, access);
+				if(service == IntPtr.Zero) throw new Win32Exception(Marshal.GetLastWin32Error());
+				try
+					{
+					action(service);
+					}
+				finally
+					{
+					CloseServiceHandle(service);
+					}
+				}
+			finally
+				{
+				CloseServiceHandle(manager);
+				}
 			}
 		
 		private static ServiceState QueryState(IntPtr service)
