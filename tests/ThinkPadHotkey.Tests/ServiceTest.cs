@@ -139,12 +139,14 @@ namespace ThinkPadHotkey.Tests
 			}
 		
 		[Fact]
-		public void DeleteKeepsFolderWithOtherFile()
+		public void DeleteOfStoppedServiceKeepsFolderWithOtherFile()
 			{
 			Hotkey form = Create(Install);
+			Click(form, "button_Service_Stop");
 			File.WriteAllText(Path.Combine(Install, "other.txt"), "");
 			Click(form, "button_Service_Delete");
-			Assert.EndsWith("File deleted sucessfully" + Environment.NewLine + "Error: delete directory failed", Status(form));
+			Assert.EndsWith("Service deleted sucessfully" + Environment.NewLine + "File deleted sucessfully" + Environment.NewLine + "Error: delete directory failed", Status(form));
+			Assert.False(ServiceCtrl.ServiceIsInstalled("TPHKSVC"));
 			Assert.True(Directory.Exists(Install));
 			}
 		}
