@@ -27,11 +27,11 @@
 #define SERVICE_CONTROL_STOP 1
 
 typedef struct { unsigned int type, state, accepted, exitCode, specificExitCode, checkPoint, waitHint; } SERVICE_STATUS;
-/* A handle holds the service's name; the service manager's own handle holds an empty one */
+//A handle holds the service's name; the service manager's own handle holds an empty one
 typedef struct { char name[256]; } Handle;
 typedef struct { unsigned int state, type, start; char path[1024], group[256], dependencies[1024]; } Service;
 
-/* The service's registry key folder: <store>/LocalMachine/system/currentcontrolset/services/<name>, lowercased as Mono names keys */
+//The service's registry key folder: <store>/LocalMachine/system/currentcontrolset/services/<name>, lowercased as Mono names keys
 static void keyFolder(char *out, size_t size, const char *name)
 	{
 	const char *store = getenv("MONO_REGISTRY_PATH");
@@ -54,7 +54,7 @@ static int load(const char *name, Service *service)
 	if(!file) return 0;
 	memset(service, 0, sizeof(*service));
 	char line[1024];
-	if(fscanf(file, "%u %u %u\n", &service->state, &service->type, &service->start) == 3 && fgets(service->path, sizeof(service->path), file) && fgets(service->group, sizeof(service->group), file))
+	if(fgets(line, sizeof(line), file) && sscanf(line, "%u %u %u", &service->state, &service->type, &service->start) == 3 && fgets(service->path, sizeof(service->path), file) && fgets(service->group, sizeof(service->group), file))
 		{
 		service->path[strcspn(service->path, "\n")] = '\0';
 		service->group[strcspn(service->group, "\n")] = '\0';
