@@ -99,19 +99,13 @@ namespace ThinkPadHotkey
 				//The dependency list ends with two null characters
 				IntPtr service = CreateService(manager, serviceName, displayName, SERVICE_ALL_ACCESS, SERVICE_WIN32_OWN_PROCESS, SERVICE_AUTO_START, SERVICE_ERROR_NORMAL, fileName, loadOrderGroup, IntPtr.Zero, dependencies + "\0", null, null);
 				if(service == IntPtr.Zero) throw new Win32Exception(Marshal.GetLastWin32Error());
-				try
-					{
-					Start(service);
-					}
-				finally
-					{
-					CloseServiceHandle(service);
-					}
+				CloseServiceHandle(service);
 				}
 			finally
 				{
 				CloseServiceHandle(manager);
 				}
+			StartService(serviceName);
 			}
 		
 		//Stop the service when it runs, then delete it
