@@ -123,6 +123,10 @@ namespace ThinkPadHotkey
 					}
 				}
 			catch{}
+			finally
+				{
+				if(key != null) key.Close();
+				}
 			textBox_Service_Path.TextChanged += new EventHandler(textBox_Service_Path_TextChanged);
 			
 			//Set default values if nothing was found
@@ -223,7 +227,7 @@ namespace ThinkPadHotkey
 		private void button_Service_Create_Click(object sender, EventArgs e)
 			{
 			//Objects
-			RegistryKey key;
+			RegistryKey key = null;
 			
 			//Create Directory
 			//Write Files
@@ -243,6 +247,10 @@ namespace ThinkPadHotkey
 			catch
 				{
 				PrintMessage("Error: create directory failed");
+				}
+			finally
+				{
+				if(key != null) key.Close();
 				}
 			
 			// The embedded service is written and installed even if creating the directory failed;
@@ -454,6 +462,10 @@ namespace ThinkPadHotkey
 					}
 				}
 			catch{}
+			finally
+				{
+				if(key != null) key.Close();
+				}
 			}
 		
 		//When the Open-File-Dialog should open up
@@ -527,6 +539,10 @@ namespace ThinkPadHotkey
 			catch
 				{
 				PrintMessage("Error: reset failed");
+				}
+			finally
+				{
+				if(key != null) key.Close();
 				}
 			}
 		
@@ -619,6 +635,10 @@ namespace ThinkPadHotkey
 			catch
 				{
 				PrintMessage("Error: registration failed");
+				}
+			finally
+				{
+				if(key != null) key.Close();
 				}
 			}
 		#endregion Register Hotkey

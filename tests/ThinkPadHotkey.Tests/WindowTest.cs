@@ -21,7 +21,7 @@ namespace ThinkPadHotkey.Tests
 			string registry = Path.Combine(Folder, "registry");
 			Directory.CreateDirectory(registry);
 			//The service manager stand-in reads the variable, Mono only once: point both at the new folder.
-			//Mono also keeps every key opened in the process (Hotkey_Load never closes its own), so its cache is left behind
+			//Mono also keeps the keys opened in the process, its root keys included, so its cache is left behind
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
 			Type keyHandler = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
 			keyHandler.GetField("machine_store", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, registry);
