@@ -461,7 +461,11 @@ namespace ThinkPadHotkey
 					if(keyValue2 != null) textBox_Hotkey_Parameter.AppendText((string)keyValue2);
 					}
 				}
-			catch{}
+			catch
+				{
+				button_Hotkey_Reset.Enabled = false;
+				PrintMessage("Error: read registration failed");
+				}
 			finally
 				{
 				if(key != null) key.Close();
