@@ -175,11 +175,8 @@ namespace ThinkPadHotkey
 					label_led.Image = ThinkPadHotkey.Properties.Resources.ampel;
 					}
 				
-				//Auto-Check
+				//Auto-Check (Create starts it for a service installed later, Delete stops it)
 				timer_Service.Enabled = true;
-				// The timer is started only when the service exists at load time. A service
-				// created later in this session is not polled until Delete stops the timer or the
-				// form is reloaded.
 				timer_Service.Start();
 				}
 			
@@ -284,6 +281,7 @@ namespace ThinkPadHotkey
 				button_Service_Delete.Enabled = true;
 				button_Service_Start.Enabled = false;
 				button_Service_Stop.Enabled = true;
+				timer_Service.Start();
 				}
 			catch
 				{
