@@ -458,8 +458,8 @@ namespace ThinkPadHotkey
 						}
 					
 					//Parameter
-					object keyValue2 = key.GetValue("Parameters");
-					if(keyValue2 != null) textBox_Hotkey_Parameter.AppendText((string)keyValue2);
+					object parameterValue = key.GetValue("Parameters");
+					if(parameterValue != null) textBox_Hotkey_Parameter.AppendText((string)parameterValue);
 					}
 				}
 			catch
