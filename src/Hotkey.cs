@@ -613,11 +613,9 @@ namespace ThinkPadHotkey
 						char[] buffer = new char[256];
 						if(GetShortPathName(file, buffer, buffer.Length) > 0)
 							{
-							string tmp = new string(buffer);
-							char[] charsToTrim = {'\0'};
 							// The unused tail of the buffer stays '\0' and would otherwise be
 							// stored in the registry string.
-							file = tmp.Trim(charsToTrim);
+							file = new string(buffer).Trim('\0');
 							PrintMessage("Short path generated");
 							}
 						else
