@@ -115,9 +115,9 @@ namespace ThinkPadHotkey
 					if(startValue != null)
 						{
 						// The cast assumes "Start" is a DWORD; a value of another type throws and
-						// is swallowed by the empty catch below. Any value other than 2 is
+						// is swallowed by the empty catch below. Any value other than auto start is
 						// reported as corrupted here, and nothing is changed in the registry.
-						if((int)startValue != 2)
+						if((int)startValue != ServiceCtrl.SERVICE_AUTO_START)
 							PrintMessage("Error: service start options corrupted");
 						}
 					}

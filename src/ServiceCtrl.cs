@@ -29,7 +29,7 @@ namespace ThinkPadHotkey
 		private const uint SERVICE_DELETE = 0x00010000;
 		private const uint SERVICE_ALL_ACCESS = 0x000F01FF;
 		private const uint SERVICE_WIN32_OWN_PROCESS = 0x00000010;
-		private const uint SERVICE_AUTO_START = 0x00000002;
+		internal const uint SERVICE_AUTO_START = 0x00000002;
 		private const uint SERVICE_ERROR_NORMAL = 0x00000001;
 		private const uint SERVICE_CONTROL_STOP = 0x00000001;
 		//How long StartService and StopService wait for the state
