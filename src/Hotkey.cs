@@ -141,11 +141,7 @@ namespace ThinkPadHotkey
 				button_Service_Stop.Enabled = false;
 				panel_ampel.Visible = false;
 				//Set the default path, unless a registration named the folder
-				if(textBox_Service_Path.Text.Length == 0)
-					{
-					textBox_Service_Path.ResetText();
-					textBox_Service_Path.AppendText(defaultPath);
-					}
+				if(textBox_Service_Path.Text.Length == 0) textBox_Service_Path.AppendText(defaultPath);
 				}
 			
 			// This check runs after the registry pass and overrides its button states, so a
